@@ -120,10 +120,10 @@ namespace NewsletterAddIn.Classes
 
             string sFileAttachments = "";
 
-            s = SubjectLine;
+            s = ConvertToBase64RFC(SubjectLine, true);
             FromLine = FromAddress;
             HtmlString = HtmlText;
-            PlainTextString = PlainText;
+            PlainTextString = ConvertToBase64RFC(PlainText, false);
 
 
             // Images are swapped for cid references before the removal link and tracking are
@@ -169,8 +169,8 @@ namespace NewsletterAddIn.Classes
 
 
 
-            // Both strings come from the same property unless something in between changes
-            // PlainTextString, so this picks the 8bit branch whenever the lengths match.
+            // PlainTextString differs from PlainText only when ConvertToBase64RFC encoded it, so
+            // this picks the 8bit branch whenever the lengths match.
             if (PlainTextString.Length == PlainText.Length)
             {
                 code = code + "------=_MSG_PART_2" + Environment.NewLine;

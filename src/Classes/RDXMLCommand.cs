@@ -77,7 +77,7 @@ namespace NewsletterAddIn.Classes
                 s = s + " " + Name.Replace(d_blank, "_mychr176_").Trim() + d_blank;
                 s = s + " " + NewPassword.Replace(d_blank, "_mychr176_").Trim() + d_blank;
                 s = s + " " + JobID.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + JobID.Replace(d_blank, "_mychr176_").Trim() + d_blank;
+                s = s + " " + RecipientCount.Replace(d_blank, "_mychr176_").Trim() + d_blank;
                 s = s + " " + RecipientList.Replace(d_blank, "_mychr176_").Trim() + d_blank;
                 s = s + " " + EUVersion.Replace(d_blank, "_mychr176_").Trim() + d_blank;
 

@@ -1,4 +1,3 @@
-using CobraCommon;
 
 namespace NewsletterAddIn.Classes {
     /// <summary>

@@ -1,3 +1,5 @@
+using Cobra.Common;
+using Cobra.Common.GridControls.Interfaces;
 using DevExpress.XtraEditors;
 using NewsletterAddIn.Classes;
 using Newtonsoft.Json.Linq;
@@ -173,6 +175,23 @@ namespace NewsletterAddIn.Wnd
             }
             else
                 return lJson.ToString();
+        }
+
+        /// <summary>
+        /// Replaces the CRM's current research with the addresses that the service names for the query, then
+        /// closes with OK. After a service error the dialog stays open.
+        /// </summary>
+        private void PerformRecherche(string aQueryName, string aLink)
+        {
+            this.Cursor = Cursors.WaitCursor;
+            string lJson = DownloadLogFile(JobID, aQueryName, aLink);
+            this.Cursor = Cursors.Default;
+            if (string.IsNullOrEmpty(lJson))
+                return;
+
+            CobraMain.Container.ResolveType<IGridController>().SetResearch(JArray.Parse(lJson).Select(lID => (int)lID));
+            DialogResult = DialogResult.OK;
+            Close();
         }
 
         private void LLinks_SelectedIndexChanged(object sender, EventArgs e)

@@ -217,9 +217,19 @@ namespace NewsletterAddIn.Wnd {
         }
 
         private void BResumeMailing_Click(object sender, EventArgs e) {
+            if (lvJobs.SelectedItems.Count == 1) {
+                AlnedexClient clTmpClient = new AlnedexHelper().GetAlnedexClient();
+                if (clTmpClient != null && !clTmpClient.ResumeMailing(lvJobs.SelectedItems[0].Text)) clTmpClient.ShowErrorMessage();
+                LoadMailingsList();
+            }
         }
 
         private void BStopMailing_Click(object sender, EventArgs e) {
+            if (lvJobs.SelectedItems.Count == 1) {
+                AlnedexClient clTmpClient = new AlnedexHelper().GetAlnedexClient();
+                if (clTmpClient != null && !clTmpClient.CancelMailing(lvJobs.SelectedItems[0].Text)) clTmpClient.ShowErrorMessage();
+                LoadMailingsList();
+            }
         }
 
         private void BSync_Click(object sender, EventArgs e) {
