@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cobra.Common;
@@ -34,7 +35,14 @@ namespace NewsletterAddIn.Tests
         [Fact]
         public void MissingPasswordAsksForItAndCancelStopsTheCommandSilently()
         {
-            Settings.Default.AlnedexPassword = "";
+            // A first start: no settings stored yet.
+            string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (string folder in Directory.GetDirectories(local).SelectMany(d => Directory.GetDirectories(d, "NewsletterAddIn.Tests*")))
+                Directory.Delete(folder, true);
+            Settings.Default.Reload();
+            Settings.Default.AlnedexDomain = ServiceUrl;
+            Settings.Default.AlnedexUserName = "demo";
+
             WhenShown<DlgSettings>(d => Field<Button>(d, "bCancel").PerformClick());
             using (var dlg = new DlgMailings())
             {
@@ -145,6 +153,7 @@ namespace NewsletterAddIn.Tests
             AlnedexClient client = new AlnedexHelper().GetAlnedexClient();
             Assert.Contains("https://www.example.com/angebot?j=1001", client.RetrieveSpecialQuery("1001", "GetClickedLinks", "").Select(l => (string)l["type"]));
             Assert.False(client.HasError());
+            Assert.Equal(new[] { "1004", "1002" }, client.RetrieveJobs(2).Select(j => (string)j["JobID"]));
         }
     }
 }
