@@ -3,9 +3,9 @@
 # database stand-in (database and user "cobra") from stubs/database/crm-database.sql.
 set -euo pipefail
 cd "$(dirname "$0")/.."
-if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || [ ! -x /usr/lib/postgresql/15/bin/postgres ]; then
+if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command -v xauth >/dev/null || [ ! -x /usr/lib/postgresql/15/bin/postgres ]; then
     apt-get update -q
-    DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb postgresql
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete xvfb xauth postgresql
 fi
 pg_ctlcluster 15 main start 2>/dev/null || pg_ctlcluster 15 main status >/dev/null
 su postgres -c "psql -tc \"SELECT 1 FROM pg_roles WHERE rolname = 'cobra'\"" | grep -q 1 \

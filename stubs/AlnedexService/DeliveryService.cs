@@ -199,7 +199,7 @@ namespace AlnedexService
                     result = Ids(Events(job, "click"));
                     break;
                 case "CobraClicksOnLink":
-                    // the add-in lists each link with its query ("?j=...") cut off and sends it back so
+                    // the add-in lists each link with its query ("?j=...") cut off and sends it back that way
                     result = Ids(Events(job, "click").Where(e => CutQuery(e.Link) == parameter));
                     break;
                 case "CobraRemovals":
