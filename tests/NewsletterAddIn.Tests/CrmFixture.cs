@@ -21,7 +21,6 @@ namespace NewsletterAddIn.Tests
     {
         public const string ServiceUrl = "http://localhost:18765";
         private static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
-        private static readonly AlnedexService.DeliveryService[] Service = new AlnedexService.DeliveryService[1];
 
         protected readonly List<string> Messages = new List<string>();
 
@@ -30,9 +29,9 @@ namespace NewsletterAddIn.Tests
             string connection = Environment.GetEnvironmentVariable("COBRA_DB") ?? CobraHost.Program.DefaultConnectionString;
             new DevExpress.Xpo.Session(connection).ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "stubs/database/crm-database.sql")));
             CobraMain.Init(connection);
-            Service[0]?.Stop();
-            Service[0] = new AlnedexService.DeliveryService(Path.Combine(Root, "stubs/AlnedexService/alnedex-data.json"));
-            Service[0].Start(ServiceUrl + "/");
+            DeliveryService?.Stop();
+            DeliveryService = new AlnedexService.DeliveryService(Path.Combine(Root, "stubs/AlnedexService/alnedex-data.json"));
+            DeliveryService.Start(ServiceUrl + "/");
             Settings.Default.Reset();
             Settings.Default.AlnedexDomain = ServiceUrl;
             Settings.Default.AlnedexUserName = "demo";
@@ -45,10 +44,7 @@ namespace NewsletterAddIn.Tests
             XtraMessageBox.Handler = null;
         }
 
-        protected static AlnedexService.DeliveryService DeliveryService
-        {
-            get { return Service[0]; }
-        }
+        protected static AlnedexService.DeliveryService DeliveryService { get; private set; }
 
         protected object Query(string aSql, params object[] aParameters)
         {
