@@ -101,7 +101,8 @@ namespace NewsletterAddIn.Wnd
         }
 
         /// <summary>
-        /// Stores the rows with a chosen field as the form's rules; a form without any loses its entry.
+        /// Stores the rows with a chosen field, or with an action that needs none, as the form's rules; a form
+        /// without any loses its entry.
         /// </summary>
         public void SaveRulesForCurrentForm()
         {
@@ -110,8 +111,9 @@ namespace NewsletterAddIn.Wnd
             foreach (DataGridViewRow row in dgvRules.Rows)
             {
                 string exportField = Convert.ToString(row.Cells[1].Value);
-                if (exportField != "")
-                    settings.Rules.Add(new FormFieldImportRule { FieldName = Convert.ToString(row.Cells[0].Value), ExportFieldName = exportField, Action = Convert.ToString(row.Cells[2].Value) });
+                string action = Convert.ToString(row.Cells[2].Value);
+                if (exportField != "" || action != "Übernehmen")
+                    settings.Rules.Add(new FormFieldImportRule { FieldName = Convert.ToString(row.Cells[0].Value), ExportFieldName = exportField, Action = action });
             }
 
             LoadFormImportRules();

@@ -95,6 +95,26 @@ namespace NewsletterAddIn.Tests
             Assert.Equal("CALLBACKS", dlgff.TargetTable);
             var cells = Field<DataGridView>(dlgff, "dgvRules").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[1].Value);
             Assert.Equal(new object[] { "", "Rückruf am - CALLDATE" }, cells);
+
+            // An action that needs no field is kept without one; a row with neither is still left out.
+            using (var dlg = OpenForms(true, "11"))
+            {
+                WhenShown<DlgFormFieldAssign>(d =>
+                {
+                    var grid = Field<DataGridView>(d, "dgvRules");
+                    grid.Rows[0].Cells[1].Value = "E-Mail - EMAIL1";
+                    grid.Rows[3].Cells[2].Value = "Kontaktvermerk";
+                    Field<Button>(d, "bOk").PerformClick();
+                });
+                Call(dlg, "bFeldzuweisungen_Click");
+            }
+            dlgff.LoadFormImportRules();
+            Assert.Equal("Email,E-Mail - EMAIL1,Übernehmen;Double Opt-In erteilt,,Kontaktvermerk", dlgff.GetSerializedRulesForForm("11"));
+            dlgff.LoadRulesForForm("Newsletter-Anmeldung", "11", "Email,Double Opt-In erteilt", "Double Opt-In", "");
+            var actions = Field<DataGridView>(dlgff, "dgvRules").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value);
+            Assert.Equal(new object[] { "Übernehmen", "Kontaktvermerk" }, actions);
+            Import("11");
+            Assert.Equal(2L, Query("SELECT COUNT(*) FROM CONTACTS WHERE NOTES0 = 'Double Opt-In erteilt: on'"));
         }
 
         [Fact]
