@@ -131,9 +131,10 @@ namespace NewsletterAddIn.Classes
             ProcessHTMLImages(ref HtmlString, ref sFileAttachments);
             if (InsertRemovalLink)
             {
-                // Only the lowercase "</body>" matches here, so HTML with "</BODY>" gets no
-                // removal link. The view-tracking pixel further down checks three casings.
+                // The same three casings of "</body>" as the view-tracking pixel further down.
                 HtmlString = HtmlString.Replace("</body>", "<a href=\"http://www.mailing-host.example/removal.aspx\">" + RemovalLinkText + "</a></body>");
+                HtmlString = HtmlString.Replace("</BODY>", "<a href=\"http://www.mailing-host.example/removal.aspx\">" + RemovalLinkText + "</a></BODY>");
+                HtmlString = HtmlString.Replace("</Body>", "<a href=\"http://www.mailing-host.example/removal.aspx\">" + RemovalLinkText + "</a></Body>");
             }
 
 
@@ -248,12 +249,11 @@ namespace NewsletterAddIn.Classes
             string base64Attachment = null;
             string attachmentHeader = null;
             string fileNameOnly = null;
-            string[] hLocSplit = HTMLImageLocationFolder.Split('\\');
-            // Takes the second-to-last backslash segment, so the folder path must end with a
-            // backslash. For "C:\mail\images\" the split gives "C:", "mail", "images", "", and
-            // "images" is the folder name matched in the HTML. A path with no backslash makes the
-            // index -1 and throws.
-            string realHTMLImageLocationFolder = hLocSplit[hLocSplit.Length - 2];
+            string[] hLocSplit = HTMLImageLocationFolder.TrimEnd('\\').Split('\\');
+            // Takes the last backslash segment, with or without a trailing backslash. For
+            // "C:\mail\images\" the split gives "C:", "mail", "images", and "images" is the folder
+            // name matched in the HTML.
+            string realHTMLImageLocationFolder = hLocSplit[hLocSplit.Length - 1];
 
             foreach (string fileName in files)
             {
@@ -263,9 +263,10 @@ namespace NewsletterAddIn.Classes
                 // the Content-ID that GetContentTypeInfo writes for the same file name.
                 anHTMLText = anHTMLText.Replace(realHTMLImageLocationFolder + "/" + fileNameOnly, "cid:" + fileNameOnly);
 
-                // Files that are not gif, jpg, jpeg, png or bmp get an empty header, so their
-                // base64 follows the boundary line with no headers.
+                // Files that are not gif, jpg, jpeg, png or bmp get an empty header and are not
+                // attached.
                 attachmentHeader = GetContentTypeInfo(fileNameOnly);
+                if (attachmentHeader == "") continue;
                 base64Attachment = EncodeBase64File(wholeFile);
                 anAttachmentString = anAttachmentString + "------=_MSG_PART_1" + Environment.NewLine;
                 anAttachmentString = anAttachmentString + attachmentHeader;

@@ -63,15 +63,15 @@ namespace NewsletterAddIn.Classes
             vResult = vResult + " " + this.RemainingMails + "?";
             vResult = vResult + " " + this.ResponseString + "?";
             vResult = vResult + " " + this.Report.Replace("?", "_mychr176_") + "?";
-            vResult = vResult + " " + this.MessageToUser + "?";
-            vResult = vResult + " " + this.UserName + "?";
+            vResult = vResult + " " + this.MessageToUser.Replace("?", "_mychr176_") + "?";
+            vResult = vResult + " " + this.UserName.Replace("?", "_mychr176_") + "?";
 
             vResult = vResult + " " + this.JobID + "?";
             vResult = vResult + " " + this.IsTrialAccount + "?";
             vResult = vResult + " " + this.Logfile.Replace("?", "_mychr176_") + "?";
             vResult = vResult + " " + this.UserEmail.Replace("?", "_mychr176_") + "?";
 
-            vResult = vResult + " " + this.Pwd + "?";
+            vResult = vResult + " " + this.Pwd.Replace("?", "_mychr176_") + "?";
 
             return vResult + "<FinishedXML>";
         }
@@ -95,15 +95,15 @@ namespace NewsletterAddIn.Classes
             this.RemainingMails = xxx[3].Trim();
             this.ResponseString = xxx[4].Trim();
             this.Report = xxx[5].Replace("_mychr176_", "?").Trim();
-            this.MessageToUser = xxx[6].Trim();
-            this.UserName = xxx[7].Trim();
+            this.MessageToUser = xxx[6].Replace("_mychr176_", "?").Trim();
+            this.UserName = xxx[7].Replace("_mychr176_", "?").Trim();
 
             this.JobID = xxx[8].Trim();
             this.IsTrialAccount = xxx[9].Trim();
             this.Logfile = xxx[10].Replace("_mychr176_", "?").Trim();
             this.UserEmail = xxx[11].Replace("_mychr176_", "?").Trim();
 
-            this.Pwd = xxx[12].Trim();
+            this.Pwd = xxx[12].Replace("_mychr176_", "?").Trim();
 
             this.ResponseString = this.ResponseString.Replace("_utfqm_", "?");
             this.Report = this.Report.Replace("_utfqm_", "?");

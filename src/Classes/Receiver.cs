@@ -505,8 +505,11 @@ namespace NewsletterAddIn.Classes
             try
             {
                 var objs = uow.GetObjectsFromQuery<Cobra.Common.Database.Data.Address>("SELECT * FROM ADDRESSES WHERE " + aQueryString);
+                AddressList = objs.Select(a => Convert.ToInt32(a.GetMemberValue("ID"))).ToList();
 
                 CurrentMailAddresses.Clear();
+                CurrentAddressID = AddressList.FirstOrDefault();
+                Bind();
             }
             catch (Exception e)
             {
@@ -587,8 +590,10 @@ namespace NewsletterAddIn.Classes
             FieldInfo aFieldUnsubscribed = FindFieldByDisplayName("Newsletter");
             if (aFieldUnsubscribed != null)
             {
-                string aVal = CurrentAddressViewObject.GetValue(aFieldUnsubscribed) as string;
-                HasUnsubscribed = string.Equals(aVal, "Nein");
+                // "Nein" as the view shows it, 0 as UnsubscribeFromNewsletter stores it; a blocking
+                // e-mail field found above still counts.
+                string aVal = Convert.ToString(CurrentAddressViewObject.GetValue(aFieldUnsubscribed));
+                HasUnsubscribed = HasUnsubscribed || string.Equals(aVal, "Nein") || string.Equals(aVal, "0");
             }
 
             FieldInfo aFieldBriefanrede = FindFieldByDisplayName("Briefanrede");
@@ -631,7 +636,7 @@ namespace NewsletterAddIn.Classes
                 }
                 else
                 {
-                    aVal = CurrentAddressViewObject.GetValue(aField) as string;
+                    aVal = Convert.ToString(CurrentAddressViewObject.GetValue(aField));
                 }
                 this.mRecordFieldValues.Add(aField.DisplayName, aVal);
 			    this.SelectedFieldValues = this.SelectedFieldValues + aVal + ";";

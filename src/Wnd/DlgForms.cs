@@ -117,6 +117,10 @@ namespace NewsletterAddIn.Wnd
                     }
                     return;
                 }
+                finally
+                {
+                    webClient.Dispose();
+                }
                 // The response is HTML-decoded before both the login check and the JSON parse, so
                 // both see the decoded text.
                 strResult = WebUtility.HtmlDecode(strResult);
@@ -258,7 +262,7 @@ namespace NewsletterAddIn.Wnd
                     return;
                 }
                 bool isDOI = true;
-                if (lvi.SubItems[2].Text == "nein") isDOI = false;
+                if (lvi.SubItems[2].Text == "Anfrage") isDOI = false;
                 DlgFormAddressImport dlgfa = new DlgFormAddressImport { FormID = lvi.Text, FormName = lvi.SubItems[1].Text, FormFields = lvi.SubItems[5].Text, FormType = lvi.SubItems[2].Text, IsDOI = isDOI };
 
                 // the import needs rules defined for this form.
@@ -272,6 +276,7 @@ namespace NewsletterAddIn.Wnd
                 }
                 dlgfa.LoadFormSubmissions();
                 var dr = dlgfa.ShowDialog();
+                dlgfa.Dispose();
                 if (dr == DialogResult.OK)
                 {
                     // This dialog closes only after the import dialog reports OK. Cancelling keeps
@@ -342,7 +347,7 @@ namespace NewsletterAddIn.Wnd
                                 string attrib = rule.ExportFieldName.Substring(rule.ExportFieldName.LastIndexOf('-') + 2).Trim();
                                 // A field whose column cannot be read is left out, and the form
                                 // still opens with the remaining fields.
-                                queryString += rule.FieldName + "=" + (String)rv.GetValue(attrib) + "&";
+                                queryString += rule.FieldName + "=" + WebUtility.UrlEncode((String)rv.GetValue(attrib)) + "&";
                             }
                             catch (Exception ex)
                             {
@@ -416,6 +421,10 @@ namespace NewsletterAddIn.Wnd
             {
                 XtraMessageBox.Show("Error in DlgFormAddressImport.BAssignFields: " + ex.ToString(), AlnedexHelper.GetProductName());
                 return false;
+            }
+            finally
+            {
+                dlgff.Dispose();
             }
         }
 

@@ -71,9 +71,9 @@ namespace NewsletterAddIn.Wnd {
                     if (oJobs == null) {
                         clTmpClient.ShowErrorMessage();
                         this.DialogResult = DialogResult.None;
-                        // The form is disposed while still inside its Load handler; DialogResult
-                        // is reset first so the caller does not see OK or Cancel.
-                        this.Dispose();
+                        // Close during Load ends the dialog before it is shown, as above; the
+                        // caller sees Cancel.
+                        Close();
                         return;
                     }
                     foreach (JObject oTmpToken in oJobs.Children()) {
@@ -130,6 +130,7 @@ namespace NewsletterAddIn.Wnd {
                     }
                 } catch (Exception ex) {
                     string sError = ex.ToString();
+                    XtraMessageBox.Show("Fehler in Modul LoadMailingsList: " + sError, AlnedexHelper.GetProductName());
                 }
             }
         }
@@ -243,6 +244,7 @@ namespace NewsletterAddIn.Wnd {
                     DlgErgebnisImport dlg = new DlgErgebnisImport(sJobID, Convert.ToInt32(sBounces));
                     // The import dialog is owned by the CRM main window rather than this dialog.
                     DialogResult result = dlg.ShowDialog(CobraMain.MainForm);
+                    dlg.Dispose();
                 }
             } catch (Exception ex) {
                 XtraMessageBox.Show("Fehler in Modul BSync_Click: " + ex.ToString(), AlnedexHelper.GetProductName());

@@ -149,7 +149,7 @@ namespace AlnedexService
         /// <summary>The format of RDXMLResponse.ToCrudeString: 13 fields, each " value?".</summary>
         private static string Reply(string response, string report, string message)
         {
-            string[] fields = { "0", "0", "0", "0", response, report.Replace("?", "_mychr176_"), message.Replace("?", ""), "", "", "", "", "", "" };
+            string[] fields = { "0", "0", "0", "0", response, report.Replace("?", "_mychr176_"), message.Replace("?", "_mychr176_"), "", "", "", "", "", "" };
             StringBuilder sb = new StringBuilder("<RDXML>");
             foreach (string field in fields) sb.Append(' ').Append(field).Append('?');
             return sb.Append("<FinishedXML>").ToString();

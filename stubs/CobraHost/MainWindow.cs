@@ -3,7 +3,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Cobra.Common;
 using Cobra.Common.GridControls.Interfaces;
@@ -48,7 +47,7 @@ namespace CobraHost
             LoadAddresses();
         }
 
-        private void AddButton(Control aPanel, string aText, Action aCommand)
+        private static void AddButton(Control aPanel, string aText, Action aCommand)
         {
             var button = new Button { Text = aText, AutoSize = true };
             button.Click += (s, e) =>
@@ -56,21 +55,6 @@ namespace CobraHost
                 try
                 {
                     aCommand();
-                }
-                catch (ObjectDisposedException)
-                {
-                    // The dialog closed itself while loading, which Mono reports when ShowDialog goes on. By then
-                    // Mono's modal loop, which never ran, has posted a quit for this window's loop, disabled this
-                    // window and left the thread on the dialog's loop context. DoEvents takes the quit; what Mono
-                    // keeps internal is set back by reflection: the native window is enabled again, so that it
-                    // answers clicks, and the thread gets the main loop's context back, so that closing the window
-                    // still ends the program.
-                    Application.DoEvents();
-                    Enabled = true;
-                    const BindingFlags Internal = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
-                    typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("EnableWindow", Internal).Invoke(null, new object[] { Handle, true });
-                    Type thread = typeof(Application).GetNestedType("MWFThread", Internal);
-                    thread.GetProperty("Context", Internal).SetValue(thread.GetProperty("Current", Internal).GetValue(null), Program.MainContext);
                 }
                 catch (Exception ex)
                 {

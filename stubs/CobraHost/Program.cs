@@ -11,16 +11,11 @@ namespace CobraHost
     {
         public const string DefaultConnectionString = "Host=localhost;Database=cobra;Username=cobra;Password=cobra";
 
-        /// <summary>
-        /// The main window's message loop context, which MainWindow gives back to the thread where Mono loses it.
-        /// </summary>
-        public static ApplicationContext MainContext { get; private set; }
-
         [STAThread]
         public static void Main()
         {
             CobraMain.Init(Environment.GetEnvironmentVariable("COBRA_DB") ?? DefaultConnectionString);
-            Application.Run(MainContext = new ApplicationContext(new MainWindow(new NewsletterAddIn.AddIn())));
+            Application.Run(new MainWindow(new NewsletterAddIn.AddIn()));
         }
     }
 }

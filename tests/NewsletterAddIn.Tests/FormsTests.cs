@@ -41,18 +41,24 @@ namespace NewsletterAddIn.Tests
             return Field<ListView>(aDlg, "lvForms").Items.Cast<ListViewItem>().ToArray();
         }
 
-        private static void Import(string aFormID)
+        /// <summary>
+        /// Imports the new entries of the form; returns whether the import dialog took it for Double Opt-In.
+        /// </summary>
+        private static bool Import(string aFormID)
         {
+            bool isDOI = false;
             using (var dlg = OpenForms(true, aFormID))
             {
                 WhenShown<DlgFormAddressImport>(d =>
                 {
+                    isDOI = d.IsDOI;
                     Call(d, "bImport_Click");
                     if (d.DialogResult != DialogResult.OK) d.Close(); // a failed import leaves it open
                 });
                 Call(dlg, "bImportData_Click");
                 Assert.False(dlg.Visible);
             }
+            return isDOI;
         }
 
         [Fact]
@@ -139,17 +145,17 @@ namespace NewsletterAddIn.Tests
         public void ImportConvertsDatesForAddressesAndOtherTables(string aTable, string aCompany, string aDate, string aQuery)
         {
             StoreRules("12", aTable, "Firma," + aCompany + ",Übernehmen", "Rueckruf," + aDate + ",Übernehmen");
-            Import("12");
+            Assert.False(Import("12"));
             Assert.Equal(new DateTime(2026, 12, 20, 10, 0, 0), Query(aQuery));
         }
 
         [Fact]
         public void OptInOpensFormWithValuesOfCurrentAddress()
         {
-            StoreRules("11", "ADDRESSES", "Email,E-Mail - EMAIL1,Übernehmen", "Vorname,Vorname - FIRSTNAME,Übernehmen");
+            StoreRules("11", "ADDRESSES", "Email,E-Mail - EMAIL1,Übernehmen", "Vorname,Vorname - FIRSTNAME,Übernehmen", "Firma,Company - COMPANY,Übernehmen");
             // Mono's Process.Start finds no browser here, but runs a program at the relative path that the
             // URL names; only the expected URL finds one, any other fails with an error message.
-            string url = ServiceUrl + "/user_images/demo/publishedforms/Newsletter-Anmeldung.html?Email=anna.berger@example.com&Vorname=Anna&externalRecordID=1";
+            string url = ServiceUrl + "/user_images/demo/publishedforms/Newsletter-Anmeldung.html?Email=anna.berger%40example.com&Vorname=Anna&Firma=Berger+Bau+GmbH&externalRecordID=1";
             string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), old = Environment.CurrentDirectory;
             string page = Path.Combine(dir, url.Replace("//", "/"));
             Directory.CreateDirectory(Path.GetDirectoryName(page));

@@ -28,6 +28,10 @@ namespace NewsletterAddIn.Tests
             Assert.Contains(">Click here to unsubscribe</a><img border=0 src=\"http://www.mailing-track.example/tu/t.aspx?ID=[=RDJOBID]&LEA=[Email]&T=V\" width=1 height=1></body>", mime);
             Assert.EndsWith("------=_MSG_PART_2--" + Environment.NewLine + Environment.NewLine + "------=_MSG_PART_1--" + Environment.NewLine, mime);
 
+            var upper = Message();
+            upper.HtmlText = "<HTML><BODY>Hallo</BODY></HTML>";
+            Assert.Contains(">Click here to unsubscribe</a><img border=0", upper.GetMimeCode());
+
             var plain = Message();
             plain.HtmlText = " ";
             plain.RichText = "{\\rtf1 Hallo}";
@@ -61,12 +65,17 @@ namespace NewsletterAddIn.Tests
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "bilder");
             Directory.CreateDirectory(folder);
             File.WriteAllBytes(Path.Combine(folder, "logo.png"), new byte[] { 1, 2, 3 });
+            File.WriteAllBytes(Path.Combine(folder, "Thumbs.db"), new byte[] { 4, 5, 6 });
             var message = Message();
             message.HtmlText = "<html><body><img src=\"bilder/logo.png\"></body></html>";
             message.HTMLImageLocationFolder = folder.Replace('/', '\\') + "\\";
             string mime = message.GetMimeCode();
             Assert.Contains("<img src=\"cid:logo.png\">", mime);
             Assert.Contains("------=_MSG_PART_1" + Environment.NewLine + "Content-Type: image/png" + Environment.NewLine + "Content-Transfer-Encoding: base64" + Environment.NewLine + "Content-ID: <logo.png>" + Environment.NewLine + Environment.NewLine + "AQID", mime);
+            Assert.DoesNotContain("BAUG", mime);
+
+            message.HTMLImageLocationFolder = folder.Replace('/', '\\');
+            Assert.Contains("<img src=\"cid:logo.png\">", message.GetMimeCode());
         }
     }
 }

@@ -18,6 +18,7 @@ namespace NewsletterAddIn.Tests
             Assert.Equal(new object[] { "Anna", "Berger", "Berger Bau GmbH", "Sehr geehrte Frau Berger", "anna.berger@example.com", false },
                 new object[] { receiver.FirstName, receiver.LastName, receiver.CompanyName, receiver.Briefanrede, receiver.EmailAddress, receiver.HasUnsubscribed });
             Assert.Equal("nein", receiver.GetFieldValue("Keine E-Mail-Werbung"));
+            Assert.Equal("1", receiver.GetFieldValue("ID"));
             receiver.MoveNext();
             Assert.True(receiver.HasUnsubscribed);
             receiver.MoveNext();
@@ -32,6 +33,13 @@ namespace NewsletterAddIn.Tests
             Assert.Equal("Anna", receiver.FirstName);
             receiver.MovePrevious();
             Assert.True(receiver.IsBOF);
+
+            var byQuery = new Receiver("LASTNAME IN ('Richter', 'Koch') ORDER BY ID");
+            Assert.Equal(new object[] { 4, "Dieter", true }, new object[] { byQuery.CurrentAddressID, byQuery.FirstName, byQuery.HasUnsubscribed });
+            byQuery.MoveNext();
+            Assert.Equal("Eva", byQuery.FirstName);
+            byQuery.MoveNext();
+            Assert.True(byQuery.IsEOF);
         }
 
         [Fact]

@@ -2,6 +2,9 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using Cobra.Common;
 using Cobra.Common.GridControls.Interfaces;
@@ -118,19 +121,44 @@ namespace NewsletterAddIn.Tests
         {
             Settings.Default.AlnedexPassword = "falsch";
             using (var dlg = new DlgMailings())
-                dlg.Show();
+                Assert.Equal(DialogResult.Cancel, dlg.ShowDialog());
             Assert.Equal("Anmeldung fehlgeschlagen: Benutzername oder Passwort ist falsch.", Messages.Single());
 
             Settings.Default.AlnedexDomain = "http://localhost:1";
             using (var dlg = new DlgMailings())
                 dlg.Show();
             Assert.StartsWith("Keine Verbindung zum 'Alnedex' Server", Messages.Last());
+
+            // A service whose job entries lack their fields.
+            var service = new HttpListener();
+            service.Prefixes.Add("http://localhost:18766/");
+            service.Start();
+            byte[] reply = Encoding.UTF8.GetBytes(new RDXMLResponse { ResponseString = ServerCommands.RD_LIST_OF_JOBS, Report = "[{\"JobID\": \"1001\"}]" }.ToCrudeString());
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = service.GetContext();
+                        context.Response.OutputStream.Write(reply, 0, reply.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { } // the listener was closed
+            }) { IsBackground = true }.Start();
+            Settings.Default.AlnedexDomain = "http://localhost:18766";
+            using (var dlg = new DlgMailings())
+                dlg.Show();
+            service.Close();
+            Assert.StartsWith("Fehler in Modul LoadMailingsList", Messages.Last());
         }
 
         [Fact]
         public void NewNewsletterSendsTheSubscribedAddressesOfTheResearchAsANewList()
         {
-            CobraMain.Container.ResolveType<IGridController>().SetResearch(new[] { 5, 4, 1 });
+            CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteNonQuery("UPDATE ADDRESSES SET YESNO1 = true WHERE ID = 3");
+            CobraMain.Container.ResolveType<IGridController>().SetResearch(new[] { 5, 4, 3, 1 });
             try
             {
                 new AddIn().NewNewsletter();
@@ -154,6 +182,10 @@ namespace NewsletterAddIn.Tests
             Assert.Contains("https://www.example.com/angebot?j=1001", client.RetrieveSpecialQuery("1001", "GetClickedLinks", "").Select(l => (string)l["type"]));
             Assert.False(client.HasError());
             Assert.Equal(new[] { "1004", "1002" }, client.RetrieveJobs(2).Select(j => (string)j["JobID"]));
+
+            var response = new RDXMLResponse();
+            response.CreateFromCrudeString(new RDXMLResponse { MessageToUser = "Jetzt versenden?", UserName = "wer?", Pwd = "20°C?", JobID = "1001" }.ToCrudeString());
+            Assert.Equal(new[] { "Jetzt versenden?", "wer?", "20°C?", "1001" }, new[] { response.MessageToUser, response.UserName, response.Pwd, response.JobID });
         }
     }
 }
