@@ -42,7 +42,7 @@ namespace NewsletterAddIn.Classes
                 {
                     // Column index 2 of INFORMATION_SCHEMA.TABLES is TABLE_NAME; the schema lookup
                     // expects this physical name, not the display name.
-                    string tableName = ((object[])row.Values)[2].ToString();
+                    string tableName = row.Values[2].ToString();
                     TableInfo ti = dbSchema.GetTableByName(tableName);
                     // Tables known to the server but not to the schema (system or foreign tables)
                     // return null and are skipped.
@@ -78,7 +78,7 @@ namespace NewsletterAddIn.Classes
                 SelectedData d = CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteQuery(q);
                 foreach (SelectStatementResultRow row in d.ResultSet[0].Rows)
                 {
-                    string tableName = ((object[])row.Values)[2].ToString();
+                    string tableName = row.Values[2].ToString();
                     TableInfo ti = dbSchema.GetTableByName(tableName);
                     if (ti != null)
                     {
@@ -107,8 +107,7 @@ namespace NewsletterAddIn.Classes
             IDatabaseSchema dbSchema = CobraMain.Container.ResolveType<IDatabaseSchema>();
             try
             {
-                SelectedData d = CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteQuery(aQuery);
-                return d;
+                return CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteQuery(aQuery);
             }
             catch (Exception ex)
             {
@@ -124,8 +123,7 @@ namespace NewsletterAddIn.Classes
             try
             {
 
-                SelectedData d = CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteQueryWithMetadata(aQuery);
-                return d;
+                return CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteQueryWithMetadata(aQuery);
             }
             catch (Exception ex)
             {
@@ -143,8 +141,7 @@ namespace NewsletterAddIn.Classes
         {
             try
             {
-                int retval = CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteNonQuery(aQuery);
-                return retval;
+                return CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.ExecuteNonQuery(aQuery);
             }
             catch (Exception ex)
             {
@@ -307,7 +304,7 @@ namespace NewsletterAddIn.Classes
         }
 
 
-        public void someCode()
+        public void WriteConfirmedDoubleOptInsToDebug()
         {
             string result = "";
             IDatabaseSchema dbSchema = CobraMain.Container.ResolveType<IDatabaseSchema>();
