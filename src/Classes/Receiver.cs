@@ -521,8 +521,8 @@ namespace NewsletterAddIn.Classes
             if (CurrentAddressID == 0) return;
 
 
-            CurrentAddressViewObject = (AddressView)Cobra.Common.CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.GetObjectByKey<Cobra.Common.Database.Data.AddressView>(CurrentAddressID);
-            CurrentAddressObject = (Cobra.Common.Database.Data.Address)Cobra.Common.CobraMain.UnitOfWorkProvider.DefaultUnitOfWork
+            CurrentAddressViewObject = Cobra.Common.CobraMain.UnitOfWorkProvider.DefaultUnitOfWork.GetObjectByKey<Cobra.Common.Database.Data.AddressView>(CurrentAddressID);
+            CurrentAddressObject = Cobra.Common.CobraMain.UnitOfWorkProvider.DefaultUnitOfWork
                 .GetObjectByKey<Cobra.Common.Database.Data.Address>(CurrentAddressID);
 
             CurrentMailAddresses.Clear();
@@ -569,22 +569,19 @@ namespace NewsletterAddIn.Classes
             FieldInfo aFieldCompanyName = FindFieldByDisplayName("company");
             if (aFieldCompanyName != null)
             {
-                string aVal = CurrentAddressViewObject.GetValue(aFieldCompanyName) as string;
-                CompanyName = aVal;
+                CompanyName = CurrentAddressViewObject.GetValue(aFieldCompanyName) as string;
             }
 
             FieldInfo aFieldFirstName = FindFieldByDisplayName("vorname");
             if (aFieldFirstName != null)
             {
-                string aVal = CurrentAddressViewObject.GetValue(aFieldFirstName) as string;
-                FirstName = aVal;
+                FirstName = CurrentAddressViewObject.GetValue(aFieldFirstName) as string;
             }
 
             FieldInfo aFieldLastName = FindFieldByDisplayName("nachname");
             if (aFieldLastName != null)
             {
-                string aVal = CurrentAddressViewObject.GetValue(aFieldLastName) as string;
-                LastName = aVal;
+                LastName = CurrentAddressViewObject.GetValue(aFieldLastName) as string;
             }
 
             FieldInfo aFieldUnsubscribed = FindFieldByDisplayName("Newsletter");
@@ -599,8 +596,7 @@ namespace NewsletterAddIn.Classes
             FieldInfo aFieldBriefanrede = FindFieldByDisplayName("Briefanrede");
             if (aFieldBriefanrede != null)
             {
-                string aVal = CurrentAddressViewObject.GetValue(aFieldBriefanrede) as string;
-                Briefanrede = aVal;
+                Briefanrede = CurrentAddressViewObject.GetValue(aFieldBriefanrede) as string;
             }
 
 
@@ -667,9 +663,9 @@ namespace NewsletterAddIn.Classes
 				        FieldInfo aField = FindFieldByLogicalName(fieldName);
 				        if (aField != null)
 				        {
-					        string aStreetVal = Convert.ToString(CurrentAddressViewObject.GetValue(aField));
-					        this.mRecordFieldValues.Add(aField.DisplayName, aStreetVal);
-					        this.SelectedFieldValues = this.SelectedFieldValues + aStreetVal + ";";
+					        string aVal = Convert.ToString(CurrentAddressViewObject.GetValue(aField));
+					        this.mRecordFieldValues.Add(aField.DisplayName, aVal);
+					        this.SelectedFieldValues = this.SelectedFieldValues + aVal + ";";
 					        this.SelectedFieldDisplayNames = this.SelectedFieldDisplayNames + aField.DisplayName + ";";
 				        }
 			        }
