@@ -32,21 +32,21 @@ namespace NewsletterAddIn.Classes
         {
             try
             {
-                Command = aCommand.Attributes["CMD"].Value.ToString();
-                UserName = aCommand.Attributes["User"].Value.ToString();
-                Password = aCommand.Attributes["UserPassword"].Value.ToString();
-                UserEmailAddress = aCommand.Attributes["UserAddress"].Value.ToString();
-                Fields = aCommand.Attributes["Fields"].Value.ToString();
-                Logfile = aCommand.Attributes["Log"].Value.ToString();
-                Message = aCommand.Attributes["Message"].Value.ToString();
-                MacAddress = aCommand.Attributes["Mac"].Value.ToString();
-                Name = aCommand.Attributes["Name"].Value.ToString();
-                SenderIP = aCommand.Attributes["SenderIP"].Value.ToString();
-                NewPassword = aCommand.Attributes["NewPassword"].Value.ToString();
-                JobID = aCommand.Attributes["JobID"].Value.ToString();
-                RecipientCount = aCommand.Attributes["RecipientCount"].Value.ToString();
-                RecipientList = aCommand.Attributes["RecipientList"].Value.ToString();
-                EUVersion = aCommand.Attributes["EUVersion"].Value.ToString();
+                Command = aCommand.Attributes["CMD"].Value;
+                UserName = aCommand.Attributes["User"].Value;
+                Password = aCommand.Attributes["UserPassword"].Value;
+                UserEmailAddress = aCommand.Attributes["UserAddress"].Value;
+                Fields = aCommand.Attributes["Fields"].Value;
+                Logfile = aCommand.Attributes["Log"].Value;
+                Message = aCommand.Attributes["Message"].Value;
+                MacAddress = aCommand.Attributes["Mac"].Value;
+                Name = aCommand.Attributes["Name"].Value;
+                SenderIP = aCommand.Attributes["SenderIP"].Value;
+                NewPassword = aCommand.Attributes["NewPassword"].Value;
+                JobID = aCommand.Attributes["JobID"].Value;
+                RecipientCount = aCommand.Attributes["RecipientCount"].Value;
+                RecipientList = aCommand.Attributes["RecipientList"].Value;
+                EUVersion = aCommand.Attributes["EUVersion"].Value;
             }
             catch (Exception)
             {
@@ -63,23 +63,23 @@ namespace NewsletterAddIn.Classes
             try
             {
                 string s = "";
-                string d_blank = "°";
+                string delimiter = "°";
 
-                s = Command.Replace(d_blank, "_mychr176_").Trim() + d_blank;
+                s = Command.Replace(delimiter, "_mychr176_").Trim() + delimiter;
 
-                s = s + " " + UserName.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + Password.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + UserEmailAddress.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + Fields.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + Logfile.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + Message.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + MacAddress.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + Name.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + NewPassword.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + JobID.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + RecipientCount.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + RecipientList.Replace(d_blank, "_mychr176_").Trim() + d_blank;
-                s = s + " " + EUVersion.Replace(d_blank, "_mychr176_").Trim() + d_blank;
+                s = s + " " + UserName.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + Password.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + UserEmailAddress.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + Fields.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + Logfile.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + Message.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + MacAddress.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + Name.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + NewPassword.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + JobID.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + RecipientCount.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + RecipientList.Replace(delimiter, "_mychr176_").Trim() + delimiter;
+                s = s + " " + EUVersion.Replace(delimiter, "_mychr176_").Trim() + delimiter;
 
                 // The record is framed by "<RDCMD>" in front and "<FinishedXMLStream>" behind,
                 // with no closing tag. Any exception returns an empty string.

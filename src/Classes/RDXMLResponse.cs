@@ -54,9 +54,7 @@ namespace NewsletterAddIn.Classes
 
         public string ToCrudeString()
         {
-            string vResult = null;
-
-            vResult = "<RDXML>";
+            string vResult = "<RDXML>";
             vResult = vResult + " " + this.MaxMails + "?";
             vResult = vResult + " " + this.MaxSize + "?";
             vResult = vResult + " " + this.EmailsSent + "?";
@@ -81,29 +79,27 @@ namespace NewsletterAddIn.Classes
 
             if (string.IsNullOrEmpty(aString)) return;
 
-            string vWorkString = null;
-
-            vWorkString = aString.Substring(7);
+            string vWorkString = aString.Substring(7);
             vWorkString = vWorkString.Replace("=?UTF-8?B?", "=_utfqm_UTF-8_utfqm_B_utfqm_");
             vWorkString = vWorkString.Replace("=?=", "=_utfqm_=");
 
-            string[] xxx = vWorkString.Split('?');
+            string[] fields = vWorkString.Split('?');
 
-            this.MaxMails = xxx[0].Trim();
-            this.MaxSize = xxx[1].Trim();
-            this.EmailsSent = xxx[2].Trim();
-            this.RemainingMails = xxx[3].Trim();
-            this.ResponseString = xxx[4].Trim();
-            this.Report = xxx[5].Replace("_mychr176_", "?").Trim();
-            this.MessageToUser = xxx[6].Replace("_mychr176_", "?").Trim();
-            this.UserName = xxx[7].Replace("_mychr176_", "?").Trim();
+            this.MaxMails = fields[0].Trim();
+            this.MaxSize = fields[1].Trim();
+            this.EmailsSent = fields[2].Trim();
+            this.RemainingMails = fields[3].Trim();
+            this.ResponseString = fields[4].Trim();
+            this.Report = fields[5].Replace("_mychr176_", "?").Trim();
+            this.MessageToUser = fields[6].Replace("_mychr176_", "?").Trim();
+            this.UserName = fields[7].Replace("_mychr176_", "?").Trim();
 
-            this.JobID = xxx[8].Trim();
-            this.IsTrialAccount = xxx[9].Trim();
-            this.Logfile = xxx[10].Replace("_mychr176_", "?").Trim();
-            this.UserEmail = xxx[11].Replace("_mychr176_", "?").Trim();
+            this.JobID = fields[8].Trim();
+            this.IsTrialAccount = fields[9].Trim();
+            this.Logfile = fields[10].Replace("_mychr176_", "?").Trim();
+            this.UserEmail = fields[11].Replace("_mychr176_", "?").Trim();
 
-            this.Pwd = xxx[12].Replace("_mychr176_", "?").Trim();
+            this.Pwd = fields[12].Replace("_mychr176_", "?").Trim();
 
             this.ResponseString = this.ResponseString.Replace("_utfqm_", "?");
             this.Report = this.Report.Replace("_utfqm_", "?");
