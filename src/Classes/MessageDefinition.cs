@@ -98,8 +98,7 @@ namespace NewsletterAddIn.Classes
                 string s = Convert.ToBase64String(b);
                 if (includeISO)
                 {
-                    string temp = "=?UTF-8?B?" + s + "=?=";
-                    return temp;
+                    return "=?UTF-8?B?" + s + "=?=";
                 }
                 else
                 {
@@ -280,8 +279,7 @@ namespace NewsletterAddIn.Classes
             try
             {
                 byte[] bytes = System.IO.File.ReadAllBytes(aFileName);
-                String file = Convert.ToBase64String(bytes);
-                return file;
+                return Convert.ToBase64String(bytes);
             }
             catch (Exception ex)
             {
