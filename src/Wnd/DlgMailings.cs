@@ -238,10 +238,9 @@ namespace NewsletterAddIn.Wnd {
                 if (lvJobs.SelectedItems.Count == 1) {
                     ListViewItem LvItem = lvJobs.SelectedItems[0];
                     string sJobID = LvItem.Text;
-                    // Column 2 is the recipient count, not a bounce count; Convert.ToInt32 throws
-                    // on non-numeric text, which lands in the catch below.
-                    string sBounces = LvItem.SubItems[2].Text;
-                    DlgErgebnisImport dlg = new DlgErgebnisImport(sJobID, Convert.ToInt32(sBounces));
+                    // Convert.ToInt32 throws on non-numeric text, which lands in the catch below.
+                    string sRecipientCount = LvItem.SubItems[2].Text;
+                    DlgErgebnisImport dlg = new DlgErgebnisImport(sJobID, Convert.ToInt32(sRecipientCount));
                     // The import dialog is owned by the CRM main window rather than this dialog.
                     DialogResult result = dlg.ShowDialog(CobraMain.MainForm);
                     dlg.Dispose();
@@ -256,8 +255,8 @@ namespace NewsletterAddIn.Wnd {
                 if (lvJobs.SelectedItems.Count == 1) {
                     ListViewItem LvItem = lvJobs.SelectedItems[0];
                     string sJobID = LvItem.Text;
-                    DlgErgebnisRecherche werte = new DlgErgebnisRecherche(sJobID);
-                    DialogResult result = werte.ShowDialog();
+                    DlgErgebnisRecherche dlg = new DlgErgebnisRecherche(sJobID);
+                    DialogResult result = dlg.ShowDialog();
                     // Closing this dialog after OK from the research dialog returns control to the
                     // CRM.
                     if (result == DialogResult.OK) {Close();}
