@@ -328,17 +328,17 @@ namespace NewsletterAddIn.Wnd
                         XtraMessageBox.Show("Es gibt noch keine Importregeln für dieses Formular.\r\n\r\nBitte klicken Sie auf 'Importregeln...' um entsprechende Regeln für den Import festzulegen.", AlnedexHelper.GetProductName());
                         return;
                     }
-                    string[] tmproundtrip = serrules.Split(';');
-                    foreach (var item in tmproundtrip)
+                    string[] ruleEntries = serrules.Split(';');
+                    foreach (var item in ruleEntries)
                     {
                         // Skips empty entries, such as the one after a trailing ';'.
                         if (item != "")
                         {
-                            string[] item2 = item.Split(',');
+                            string[] ruleParts = item.Split(',');
                             FormFieldImportRule rule = new FormFieldImportRule();
-                            rule.FieldName = item2[0];
-                            rule.ExportFieldName = item2[1];
-                            rule.Action = item2[2];
+                            rule.FieldName = ruleParts[0];
+                            rule.ExportFieldName = ruleParts[1];
+                            rule.Action = ruleParts[2];
                             try
                             {
                                 // The address column is the text after the last '-', with the next
@@ -349,9 +349,8 @@ namespace NewsletterAddIn.Wnd
                                 // still opens with the remaining fields.
                                 queryString += rule.FieldName + "=" + WebUtility.UrlEncode((String)rv.GetValue(attrib)) + "&";
                             }
-                            catch (Exception ex)
+                            catch (Exception)
                             {
-                                string dd = ex.ToString();
                             }
 
                         }
@@ -385,7 +384,7 @@ namespace NewsletterAddIn.Wnd
         private bool ShowAssignFieldsDialog()
         {
             var lvi = lvForms.SelectedItems[0];
-            string formTicket = lvi.Text;
+            string formID = lvi.Text;
             string formName = lvi.SubItems[1].Text;
             string doubleOptIn = lvi.SubItems[2].Text;
             string targetTable = lvi.SubItems[4].Text;
@@ -396,18 +395,18 @@ namespace NewsletterAddIn.Wnd
             strFields = strFields.Replace("OptInChecked", "Double Opt-In erteilt");
 
             DlgFormFieldAssign dlgff = new DlgFormFieldAssign();
-            dlgff.FormID = formTicket;
+            dlgff.FormID = formID;
             dlgff.FormName = formName;
             dlgff.FormType = doubleOptIn;
             dlgff.TargetTable = targetTable;
-            dlgff.LoadRulesForForm(formName, formTicket, strFields, doubleOptIn, "");
+            dlgff.LoadRulesForForm(formName, formID, strFields, doubleOptIn, "");
             try
             {
-                var tmpresult = dlgff.ShowDialog();
+                var result = dlgff.ShowDialog();
                 // Resetting to None keeps this dialog open after the child dialog closes, whatever
                 // result it set.
                 DialogResult = DialogResult.None;
-                if (tmpresult == System.Windows.Forms.DialogResult.OK)
+                if (result == System.Windows.Forms.DialogResult.OK)
                 {
                     dlgff.SaveRulesForCurrentForm();
                     return true;
