@@ -17,8 +17,8 @@ namespace NewsletterAddIn.Classes
         /// </summary>
         public AlnedexBrowser()
         {
-            AlnedexHelper eh = new AlnedexHelper();
-            this.AlnedexDomain = eh.GetAlnedexDomain();
+            AlnedexHelper helper = new AlnedexHelper();
+            this.AlnedexDomain = helper.GetAlnedexDomain();
         }
 
         /// <summary>
@@ -146,11 +146,11 @@ namespace NewsletterAddIn.Classes
             string alnedexPassword = GetAlnedexPassword();
             if (!string.IsNullOrEmpty(alnedexUserID))
             {
-                AlnedexHelper eh = new AlnedexHelper();
-                AlnedexClient ec = eh.GetAlnedexClient();
-                ec.UserName = alnedexUserID;
-                ec.Password = alnedexPassword;
-                return ec.CreateLoginToken();
+                AlnedexHelper helper = new AlnedexHelper();
+                AlnedexClient client = helper.GetAlnedexClient();
+                client.UserName = alnedexUserID;
+                client.Password = alnedexPassword;
+                return client.CreateLoginToken();
             }
             return "";
         }
@@ -180,9 +180,9 @@ namespace NewsletterAddIn.Classes
         /// </summary>
         private string GetAlnedexUserID()
         {
-            AlnedexHelper eh = new AlnedexHelper();
-            string alnedexUserID = eh.GetUserName();
-            string alnedexPassword = eh.GetPassword();
+            AlnedexHelper helper = new AlnedexHelper();
+            string alnedexUserID = helper.GetUserName();
+            string alnedexPassword = helper.GetPassword();
             // Both values are checked because a token needs the pair, even though only the user ID
             // is returned.
             while (string.IsNullOrEmpty(alnedexUserID) || (string.IsNullOrEmpty(alnedexPassword)))
@@ -191,8 +191,8 @@ namespace NewsletterAddIn.Classes
                 DialogResult r = ds.ShowDialog();
                 if (r == DialogResult.Cancel)
                    return "";
-                alnedexUserID = eh.GetUserName();
-                alnedexPassword = eh.GetPassword();
+                alnedexUserID = helper.GetUserName();
+                alnedexPassword = helper.GetPassword();
             }
 
             return alnedexUserID;
@@ -200,17 +200,17 @@ namespace NewsletterAddIn.Classes
 
         private string GetAlnedexPassword()
         {
-            AlnedexHelper eh = new AlnedexHelper();
-            string alnedexUserID = eh.GetUserName();
-            string alnedexPassword = eh.GetPassword();
+            AlnedexHelper helper = new AlnedexHelper();
+            string alnedexUserID = helper.GetUserName();
+            string alnedexPassword = helper.GetPassword();
             while (string.IsNullOrEmpty(alnedexUserID) || (string.IsNullOrEmpty(alnedexPassword)))
             {
                 DlgSettings ds = new DlgSettings();
                 DialogResult r = ds.ShowDialog();
                 if (r == DialogResult.Cancel)
                     return "";
-                alnedexUserID = eh.GetUserName();
-                alnedexPassword = eh.GetPassword();
+                alnedexUserID = helper.GetUserName();
+                alnedexPassword = helper.GetPassword();
             }
             return alnedexPassword;
         }
