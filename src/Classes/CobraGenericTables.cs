@@ -278,8 +278,8 @@ namespace NewsletterAddIn.Classes
 
             // An unknown table name gives null here, and reading LogicalName below then throws.
             TableInfo ti = dbSchema.GetTableByName(aTableName);
-            IRecordServiceProvider rbp = CobraMain.Container.ResolveType<IRecordServiceProvider>();
-            IRecordService recordService = rbp;
+            IRecordServiceProvider recordServiceProvider = CobraMain.Container.ResolveType<IRecordServiceProvider>();
+            IRecordService recordService = recordServiceProvider;
 
             recordService.Create(ti.LogicalName, null);
 
